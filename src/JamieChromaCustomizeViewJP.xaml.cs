@@ -158,12 +158,12 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
                         StackPanel tooltipStackPanel = (StackPanel)this.FindResource("KeyToolTipPanelForDialWheel");
                         if (tooltipStackPanel != null)
                         {
-                            // The tooltip row labelled for volume up is filled from the left
-                            // rotation entry and volume down from the right rotation entry. Keep
-                            // this pairing if the tooltip layout changes.
-                            AssignMappingstoTextBlocks(GetTextBLock(tooltipStackPanel, "KeyValueSVolumeUp"), GetTextBLock(tooltipStackPanel, "KeyAssignmentSVolumeUp"), groupBtnModel.Where(p => p.ButtonKey == UtilityFunctions.GetStringValue(ButtonKeyType.DIAL_LEFT_ROTATION)).FirstOrDefault());
+                            // The tooltip row labelled for volume up is filled from the right
+                            // rotation entry and volume down from the left rotation entry, as the
+                            // dial panel's up and down arrows mark them.
+                            AssignMappingstoTextBlocks(GetTextBLock(tooltipStackPanel, "KeyValueSVolumeUp"), GetTextBLock(tooltipStackPanel, "KeyAssignmentSVolumeUp"), groupBtnModel.Where(p => p.ButtonKey == UtilityFunctions.GetStringValue(ButtonKeyType.DIAL_RIGHT_ROTATION)).FirstOrDefault());
                             AssignMappingstoTextBlocks(GetTextBLock(tooltipStackPanel, "KeyValueSDialClick"), GetTextBLock(tooltipStackPanel, "KeyAssignmentSDialClick"), groupBtnModel.Where(p => p.ButtonKey == UtilityFunctions.GetStringValue(ButtonKeyType.DIAL_KEY)).FirstOrDefault());
-                            AssignMappingstoTextBlocks(GetTextBLock(tooltipStackPanel, "KeyValueSVolumeDown"), GetTextBLock(tooltipStackPanel, "KeyAssignmentSVolumeDown"), groupBtnModel.Where(p => p.ButtonKey == UtilityFunctions.GetStringValue(ButtonKeyType.DIAL_RIGHT_ROTATION)).FirstOrDefault());
+                            AssignMappingstoTextBlocks(GetTextBLock(tooltipStackPanel, "KeyValueSVolumeDown"), GetTextBLock(tooltipStackPanel, "KeyAssignmentSVolumeDown"), groupBtnModel.Where(p => p.ButtonKey == UtilityFunctions.GetStringValue(ButtonKeyType.DIAL_LEFT_ROTATION)).FirstOrDefault());
                             // The extra description shows when any one of the three dial actions
                             // is mapped, and stays collapsed when none is.
                             var isMapped = groupBtnModel.Any(x => x.IsMapped);
@@ -578,7 +578,7 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
 
                 // A disabled key with this exact name closes the action panel instead of opening
                 // it, and the selected action name is left unchanged.
-                if (btnDetails.IsDisabled && btnDetails.ButtonKey == "Key_Left_ALt")
+                if (btnDetails.IsDisabled && btnDetails.ButtonKey == "Key_Left_ALT")
                 {
                     if (((JamieChromaVM)this.DataContext).GetJamieChroma.IsButtonActionVisible)
                     {
@@ -609,7 +609,7 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
         /// <param name="datacontext"></param>
         public void SetIsFromMacro(bool isFromMacro, object datacontext)
         {
-            ((JamieChromaVM)datacontext).GetJamieChroma.IsFromMacro = true;
+            ((JamieChromaVM)datacontext).GetJamieChroma.IsFromMacro = isFromMacro;
         }
 
         /// <summary>
