@@ -362,6 +362,8 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
                                         KeyAssignment.Visibility = Visibility.Hidden;
                                         KeyAssignmentValue.Visibility = Visibility.Hidden;
                                         infoMsg.Visibility = Visibility.Hidden;
+                                        ((TextBlock)UtilityFunctions.FindChild(tooltipStackPanel, "InterDeviceName")).Visibility = Visibility.Hidden;
+                                        ((TextBlock)UtilityFunctions.FindChild(tooltipStackPanel, "ErrorMsg")).Visibility = Visibility.Hidden;
 
                                         // The visibility changes above run before this null check,
                                         // so it only guards the text and visibility set inside it.
