@@ -555,7 +555,6 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
         private void ShowButtonAssignmentPanels(string ButtonAction, FrameworkElement CurrentElement)
         {
             StackPanel buttonAssignment = UtilityFunctions.FindElementByName<StackPanel>(Application.Current.MainWindow, "pnlButtonAssignments");
-            UtilityFunctions.FindElementByName<ListBox>(Application.Current.MainWindow, "ButtonAssignmentFunctions");
             ListBox buttonAssignmentList = UtilityFunctions.FindElementByName<ListBox>(Application.Current.MainWindow, "lstButtonList");
 
             // The group is found by exact ButtonKey, while the button inside it is matched
@@ -852,7 +851,6 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
         /// <param name="dualMode">Is dual mode of profile</param>
         private void UpdateMappedKeyStyleForDialMultiFunction(ButtonModel buttonModel, bool dualMode)
         {
-            BrushConverter brushConverter = new BrushConverter();
             Border button;
             StackPanel dialControl = null;
             Path path = null;
