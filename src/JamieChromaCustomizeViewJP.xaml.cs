@@ -116,7 +116,7 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
                             }
                         }
 
-                        UtilityFunctions.UpdateMappedKeyStyleForEUEnterKey(enterKey, dualMode, btn.IsMapped, btn.IsFocused, btn.IsDisabled, ((JamieChromaVM)this.DataContext).GetJamieChroma.SelectedProfile.GetGamingMode.IsDisableAltF4, ((JamieChromaVM)this.DataContext).GetJamieChroma.SelectedProfile.GetGamingMode.IsDisableAltTab, btn.IsInterDeviceNotConnected);
+                        UtilityFunctions.UpdateMappedKeyStyleForEUEnterKey(enterKey, dualMode, btn.IsMapped, btn.IsFocused, btn.IsDisabled, selectedProfile.GetGamingMode.IsDisableAltF4, selectedProfile.GetGamingMode.IsDisableAltTab, btn.IsInterDeviceNotConnected);
                     }
                     else
                     {
@@ -130,7 +130,7 @@ namespace Ixtelin.Synapse3.JamieChromaCustomizeView
                                 buttonDevice = (Border)item;
                             }
                         }
-                        UtilityFunctions.UpdateMappedKeyStyle(buttonDevice, dualMode, btn.IsMapped, btn.IsFocused, btn.IsDisabled, ((JamieChromaVM)this.DataContext).GetJamieChroma.SelectedProfile.GetGamingMode.IsDisableAltF4, ((JamieChromaVM)this.DataContext).GetJamieChroma.SelectedProfile.GetGamingMode.IsDisableAltTab, btn.IsInterDeviceNotConnected);
+                        UtilityFunctions.UpdateMappedKeyStyle(buttonDevice, dualMode, btn.IsMapped, btn.IsFocused, btn.IsDisabled, selectedProfile.GetGamingMode.IsDisableAltF4, selectedProfile.GetGamingMode.IsDisableAltTab, btn.IsInterDeviceNotConnected);
                     }
                 }
             }
